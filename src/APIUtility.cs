@@ -23,6 +23,7 @@ namespace Code.Jalsavan
         private System.Windows.Forms.Button btnShowMenus;
         private System.Windows.Forms.Button btnCreateClass;
         private System.Windows.Forms.Button btnShowActiveLink;
+        private System.Windows.Forms.Button btnShowVuis;
         private System.Windows.Forms.TabControl tabControl1;
         private System.Windows.Forms.TabPage tabPage;
         private System.Windows.Forms.TabPage tabPage2;
@@ -80,6 +81,7 @@ namespace Code.Jalsavan
             this.btnCreateClass = new System.Windows.Forms.Button();
             this.btnShowMenus = new System.Windows.Forms.Button();
             this.btnShowActiveLink = new System.Windows.Forms.Button();
+            this.btnShowVuis = new System.Windows.Forms.Button();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage = new System.Windows.Forms.TabPage();
             this.label4 = new System.Windows.Forms.Label();
@@ -170,6 +172,17 @@ namespace Code.Jalsavan
             this.btnShowActiveLink.Text = "Show ActiveLink";
             this.btnShowActiveLink.Click += new System.EventHandler(this.btnShowActiveLink_Click);
             // 
+            // btnShowVuis
+            // 
+            this.btnShowVuis.BackColor = System.Drawing.SystemColors.ControlDark;
+            this.btnShowVuis.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.btnShowVuis.Location = new System.Drawing.Point(464, 184);
+            this.btnShowVuis.Name = "btnShowVuis";
+            this.btnShowVuis.Size = new System.Drawing.Size(80, 23);
+            this.btnShowVuis.TabIndex = 28;
+            this.btnShowVuis.Text = "Show Vuis";
+            this.btnShowVuis.Click += new System.EventHandler(this.btnShowVuis_Click);
+            // 
             // tabControl1
             // 
             this.tabControl1.Controls.Add(this.tabPage);
@@ -193,6 +206,7 @@ namespace Code.Jalsavan
             this.tabPage.Controls.Add(this.btnCreateClass);
             this.tabPage.Controls.Add(this.btnShowMenus);
             this.tabPage.Controls.Add(this.btnShowActiveLink);
+            this.tabPage.Controls.Add(this.btnShowVuis);
             this.tabPage.Location = new System.Drawing.Point(4, 22);
             this.tabPage.Name = "tabPage";
             this.tabPage.Size = new System.Drawing.Size(608, 422);
@@ -532,6 +546,7 @@ namespace Code.Jalsavan
         {
             this.btnCreateClass.Enabled = false;
             this.btnShowActiveLink.Enabled = false;
+            this.btnShowVuis.Enabled = false;
             this.btnShowMenus.Enabled = false;
             
         }
@@ -727,13 +742,13 @@ namespace Code.Jalsavan
         }
         public void PrintMenu(BMC.ARSystem.MenuItem menuItem, int indent)
         {
+            // Switching tabs first regenerates the class when View Code was not showing, so the
+            // item is printed under it.
+            this.tabControl1.SelectedIndex = 1;
             this.ShowResults(new string(' ',indent ) + " - " + menuItem.Label);
             ArrayList subMenu = menuItem.SubMenu;
             if (subMenu != null)
                 ShowResults("" + subMenu.Count);
-            // This makes the same tab switch, with the same regeneration side effect, for each
-            // menu item printed.
-            this.tabControl1.SelectedIndex = 1;
         }
         #endregion Other Functions   
 
@@ -792,6 +807,7 @@ namespace Code.Jalsavan
         {
             if (comboBoxForms.SelectedIndex != 0)
             {
+                this.tabControl1.SelectedIndex = 1;
                 ShowResults("");
                 ShowResults("The following Vuis were found:");
                 string formName = comboBoxForms.Text;
@@ -800,7 +816,6 @@ namespace Code.Jalsavan
                 {
                     ShowResults(currentVui.Name);
                 }
-                this.tabControl1.SelectedIndex = 1;
             }
             else
                 System.Windows.Forms.MessageBox.Show(this.selectFormErrorMessage, "No Form Selected");
@@ -811,6 +826,9 @@ namespace Code.Jalsavan
         {
             if (comboBoxForms.SelectedIndex != 0)
             {
+                // Switching tabs first may fire tabControl1_SelectedIndexChanged. That
+                // regenerates the class, and the active link list is written under it.
+                this.tabControl1.SelectedIndex = 1;
                 ShowResults("");
                 ShowResults("The following ActiveLinks were found:");
                 string formName = comboBoxForms.Text;
@@ -819,9 +837,6 @@ namespace Code.Jalsavan
                 {
                     ShowResults(currentActiveLink.ToString());
                 }
-                // Switching tabs after listing may fire tabControl1_SelectedIndexChanged. That
-                // regenerates the class and overwrites the active link list just written.
-                this.tabControl1.SelectedIndex = 1;
             }
             else
                 System.Windows.Forms.MessageBox.Show(this.selectFormErrorMessage, "No Form Selected");
@@ -851,6 +866,7 @@ namespace Code.Jalsavan
             {
                 this.btnCreateClass.Enabled = true;                
                 this.btnShowActiveLink.Enabled = true;
+                this.btnShowVuis.Enabled = true;
                 this.btnShowMenus.Enabled = true;
                 this.txtResults.Text = string.Empty;
                 AddFieldsToCheckBox(comboBoxForms.SelectedValue.ToString());

@@ -106,6 +106,7 @@ namespace Code.Jalsavan.Tests
             Assert.False(Find<Button>("btnCreateClass").Enabled);
             Assert.False(Find<Button>("btnShowMenus").Enabled);
             Assert.False(Find<Button>("btnShowActiveLink").Enabled);
+            Assert.False(Find<Button>("btnShowVuis").Enabled);
         }
 
         [Fact]
@@ -143,6 +144,7 @@ namespace Code.Jalsavan.Tests
             Assert.True(Find<Button>("btnCreateClass").Enabled);
             Assert.True(Find<Button>("btnShowMenus").Enabled);
             Assert.True(Find<Button>("btnShowActiveLink").Enabled);
+            Assert.True(Find<Button>("btnShowVuis").Enabled);
             Assert.Equal("", Find<TextBox>("txtResults").Text);
         }
 
@@ -210,6 +212,53 @@ namespace Code.Jalsavan.Tests
 
             Find<Button>("btnClear").PerformClick();
             Assert.Equal("", Find<TextBox>("txtResults").Text);
+        }
+
+        [Fact]
+        public void ShowActiveLinkListsThemUnderTheClass()
+        {
+            LogIn();
+            Choose("Sample:Help Desk");
+            ClickLink("linkDeSelectAll");
+            Find<Button>("btnShowActiveLink").PerformClick();
+            Application.DoEvents();
+
+            string code = Find<TextBox>("txtResults").Text;
+            string nl = Environment.NewLine;
+            Assert.Contains("public class SampleHelpDesk", code);
+            Assert.EndsWith("}" + nl + nl + "The following ActiveLinks were found:" + nl + "Sample:HD:SetSubmitter" + nl + "Sample:HD:CloseRequest" + nl, code);
+        }
+
+        [Fact]
+        public void ShowVuisListsThemUnderTheClass()
+        {
+            LogIn();
+            Choose("Sample:Help Desk");
+            ClickLink("linkDeSelectAll");
+            Find<Button>("btnShowVuis").PerformClick();
+            Application.DoEvents();
+
+            string code = Find<TextBox>("txtResults").Text;
+            string nl = Environment.NewLine;
+            Assert.Contains("public class SampleHelpDesk", code);
+            Assert.EndsWith("}" + nl + nl + "The following Vuis were found:" + nl + "Default Admin View" + nl + "Web View" + nl, code);
+        }
+
+        [Fact]
+        public void PrintMenuPrintsTheItemUnderTheClass()
+        {
+            LogIn();
+            Choose("Sample:Help Desk");
+            ClickLink("linkDeSelectAll");
+            BMC.ARSystem.Server server = new BMC.ARSystem.Server();
+            server.Login(demoServer, "Demo", "demo");
+            window.PrintMenu((BMC.ARSystem.MenuItem)server.ExpandMenu("Sample:Status Menu")[0], 2);
+            Application.DoEvents();
+
+            string code = Find<TextBox>("txtResults").Text;
+            string nl = Environment.NewLine;
+            Assert.Contains("public class SampleHelpDesk", code);
+            Assert.EndsWith("}" + nl + "   - Open" + nl + "2" + nl, code);
         }
 
         [Fact]
