@@ -214,51 +214,45 @@ namespace Code.Jalsavan.Tests
             Assert.Equal("", Find<TextBox>("txtResults").Text);
         }
 
-        [Fact]
-        public void ShowActiveLinkListsThemUnderTheClass()
+        // Runs list with Sample:Help Desk chosen and no field checked, and gives View Code, whose
+        // regenerated class must stand above what list wrote.
+        private string ViewCodeAfter(Action list)
         {
             LogIn();
             Choose("Sample:Help Desk");
             ClickLink("linkDeSelectAll");
-            Find<Button>("btnShowActiveLink").PerformClick();
+            list();
             Application.DoEvents();
-
             string code = Find<TextBox>("txtResults").Text;
+            Assert.StartsWith("//class definition" + Environment.NewLine + "public class SampleHelpDesk", code);
+            return code;
+        }
+
+        [Fact]
+        public void ShowActiveLinkListsThemUnderTheClass()
+        {
             string nl = Environment.NewLine;
-            Assert.Contains("public class SampleHelpDesk", code);
-            Assert.EndsWith("}" + nl + nl + "The following ActiveLinks were found:" + nl + "Sample:HD:SetSubmitter" + nl + "Sample:HD:CloseRequest" + nl, code);
+            Assert.EndsWith("}" + nl + nl + "The following ActiveLinks were found:" + nl + "Sample:HD:SetSubmitter" + nl + "Sample:HD:CloseRequest" + nl,
+                ViewCodeAfter(() => Find<Button>("btnShowActiveLink").PerformClick()));
         }
 
         [Fact]
         public void ShowVuisListsThemUnderTheClass()
         {
-            LogIn();
-            Choose("Sample:Help Desk");
-            ClickLink("linkDeSelectAll");
-            Find<Button>("btnShowVuis").PerformClick();
-            Application.DoEvents();
-
-            string code = Find<TextBox>("txtResults").Text;
             string nl = Environment.NewLine;
-            Assert.Contains("public class SampleHelpDesk", code);
-            Assert.EndsWith("}" + nl + nl + "The following Vuis were found:" + nl + "Default Admin View" + nl + "Web View" + nl, code);
+            Assert.EndsWith("}" + nl + nl + "The following Vuis were found:" + nl + "Default Admin View" + nl + "Web View" + nl,
+                ViewCodeAfter(() => Find<Button>("btnShowVuis").PerformClick()));
         }
 
         [Fact]
         public void PrintMenuPrintsTheItemUnderTheClass()
         {
-            LogIn();
-            Choose("Sample:Help Desk");
-            ClickLink("linkDeSelectAll");
             BMC.ARSystem.Server server = new BMC.ARSystem.Server();
             server.Login(demoServer, "Demo", "demo");
-            window.PrintMenu((BMC.ARSystem.MenuItem)server.ExpandMenu("Sample:Status Menu")[0], 2);
-            Application.DoEvents();
+            BMC.ARSystem.MenuItem open = (BMC.ARSystem.MenuItem)server.ExpandMenu("Sample:Status Menu")[0];
 
-            string code = Find<TextBox>("txtResults").Text;
             string nl = Environment.NewLine;
-            Assert.Contains("public class SampleHelpDesk", code);
-            Assert.EndsWith("}" + nl + "   - Open" + nl + "2" + nl, code);
+            Assert.EndsWith("}" + nl + "   - Open" + nl + "2" + nl, ViewCodeAfter(() => window.PrintMenu(open, 2)));
         }
 
         [Fact]
