@@ -458,19 +458,18 @@ namespace Code.Jalsavan
                 else if(currentField.GetType() != typeof(BMC.ARSystem.DiaryField))
                     ShowResults("entryListFieldList.AddField(" + currentField.FieldId + ",0,\"\");   //" + currentField.Name);
             }
-            // The generated code calls GetListEntryWithFields on "server", which is declared in
-            // the generated class as a string field. The Insert method instead creates and logs in
-            // its own Server object.
-            ShowResults("BMC.ARSystem.EntryFieldValueList entryListFieldValues = server.GetListEntryWithFields(\"" + formName + "\", whereClause, entryListFieldList, 0, 0);");
+            ShowResults("BMC.ARSystem.Server _server = new BMC.ARSystem.Server();");
+            ShowResults("_server.Login(this.server, this.username, this.password,\"\");");
+            ShowResults("BMC.ARSystem.EntryFieldValueList entryListFieldValues = _server.GetListEntryWithFields(\"" + formName + "\", whereClause, entryListFieldList, 0, 0);");
             ShowResults("//interogate entryListFieldValues result object");
             ShowResults("if (entryListFieldValues.Count > 0) { ");
             
-            ShowResults(GetDotNetFieldName(formName) + " obj = new " + GetDotNetFieldName(formName) + "();");
+            ShowResults(GetDotNetFieldName(formName) + " obj = new " + GetDotNetFieldName(formName) + "(this.server, this.username, this.password);");
             ShowResults("//populate class values... ");
             CreateClassAssignmentValues(formName);
             ShowResults("return obj;");
             ShowResults("} else {");
-            ShowResults("\treturn new " + GetDotNetFieldName(formName) + "();");
+            ShowResults("\treturn new " + GetDotNetFieldName(formName) + "(this.server, this.username, this.password);");
 
             ShowResults("}");
             ShowResults("} //end select method");
@@ -501,7 +500,9 @@ namespace Code.Jalsavan
                 ShowResults("dt.Columns.Add(\"" + GetDotNetFieldName(field.Name) + "\", typeof(System.String));");
             }
 
-            ShowResults("BMC.ARSystem.EntryFieldValueList entryListFieldValues = server.GetListEntryWithFields(\"" + formName + "\", whereClause, entryListFieldList, 0, 0);");
+            ShowResults("BMC.ARSystem.Server _server = new BMC.ARSystem.Server();");
+            ShowResults("_server.Login(this.server, this.username, this.password,\"\");");
+            ShowResults("BMC.ARSystem.EntryFieldValueList entryListFieldValues = _server.GetListEntryWithFields(\"" + formName + "\", whereClause, entryListFieldList, 0, 0);");
             ShowResults("for (int ii = 0; ii < entryListFieldValues.Count; ii++) {");
             ShowResults("\tBMC.ARSystem.EntryFieldValue e = (BMC.ARSystem.EntryFieldValue)entryListFieldValues[ii];");
             ShowResults("\tDataRow dr = dt.NewRow();");
@@ -587,10 +588,9 @@ namespace Code.Jalsavan
                             enumString = enumString + enumerationItem[1] + "=" + enumerationItem[0] + ",";  
                         }
                     }
-                    // Strips the trailing comma that every loop pass appends. If the limit has no
-                    // values, enumString is still empty here, Length-1 is -1, and Substring
-                    // throws.
-                    enumString = "[" + enumString.Substring(0, (enumString.Length-1)) + "]"; 
+                    // Strips the trailing comma that every loop pass appends. A limit with no
+                    // values gives "[]".
+                    enumString = "[" + enumString.Substring(0, Math.Max(0, enumString.Length-1)) + "]"; 
                     
                     
                 }
@@ -677,10 +677,9 @@ namespace Code.Jalsavan
         #region Get .NET Field Name
         /// <summary>
         /// Turns an AR System form or field name into a C# identifier by deleting punctuation and
-        /// spaces, then dropping one leading digit if present. Example: "2nd-Level Queue" becomes
-        /// "ndLevelQueue". Only the first character is checked, so "12 Items" becomes "2Items",
-        /// which still starts with a digit. An empty input, or a name made only of removed
-        /// characters, makes Substring(0,1) throw.
+        /// spaces, then dropping any leading digits. Example: "2nd-Level Queue" becomes
+        /// "ndLevelQueue" and "12 Items" becomes "Items". An empty input, or a name made only of
+        /// removed characters, makes Substring(0,1) throw.
         /// </summary>
         private string GetDotNetFieldName(string s)
         {
@@ -695,7 +694,7 @@ namespace Code.Jalsavan
             string firstChar = s.Substring(0,1);
             char[] numbers = new char[]{'1','2','3','4','5','6','7','8','9','0'};
             if(firstChar.IndexOfAny(numbers) >= 0)
-                s = s.Substring(1);
+                s = s.TrimStart(numbers);
 
             return s;
             
@@ -731,13 +730,13 @@ namespace Code.Jalsavan
             return lTimeStamp;
         }
         /// <summary>
-        /// DateTime.Now is read more than once, so a call made across midnight can combine two
-        /// different days.
+        /// DateTime.Now is read once, so the day and the time always come from the same moment.
         /// </summary>
         public static long GetNumberOfSecondsSinceMidnight()
         {
-            DateTime dt =new DateTime(DateTime.Now.Year, DateTime.Now.Month , DateTime.Now.Day, 0, 0, 0);
-            TimeSpan tsTimeStamp = DateTime.Now - dt;
+            DateTime now = DateTime.Now;
+            DateTime dt =new DateTime(now.Year, now.Month , now.Day, 0, 0, 0);
+            TimeSpan tsTimeStamp = now - dt;
             return (long)tsTimeStamp.TotalSeconds;
         }
         public void PrintMenu(BMC.ARSystem.MenuItem menuItem, int indent)

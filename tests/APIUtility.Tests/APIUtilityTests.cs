@@ -183,6 +183,9 @@ namespace Code.Jalsavan.Tests
             Assert.Contains("public string HoursSpent;\t//Hours_Spent [536870915] - IntegerField" + Environment.NewLine, code);
             Assert.DoesNotContain("Submitter", code);
             Assert.Contains("public SampleHelpDesk GetSampleHelpDesk(string whereClause)", code);
+            Assert.Contains("SampleHelpDesk obj = new SampleHelpDesk(this.server, this.username, this.password);", code);
+            Assert.DoesNotContain("new SampleHelpDesk()", code);
+            Assert.DoesNotContain(" server.GetListEntryWithFields", code);
             Assert.Contains("public string SampleHelpDesk_Insert(SampleHelpDesk obj)", code);
             Assert.Contains("\tfieldValues[536870913] = obj.Priority;", code);
             Assert.Contains("public DataSet GetSampleHelpDeskList(string whereClause)", code);
