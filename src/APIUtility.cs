@@ -632,7 +632,7 @@ namespace Code.Jalsavan
                             for ( int jj = 0; jj < ((allItems == null) ? 0 : allItems.Count); jj++ )
                             {
                                 object[] itemAsArray = allItems[jj] as object[];
-                                if (((string)str).CompareTo( itemAsArray[0].ToString()) == 0)
+                                if (str.CompareTo( itemAsArray[0].ToString()) == 0)
                                     return Convert.ToInt32( itemAsArray[1]);
                             }
                         }
@@ -726,8 +726,7 @@ namespace Code.Jalsavan
         {
             DateTime dUnixEpoc = new DateTime(1970,1,1,0,0,0,0);
             TimeSpan tsTimeStamp = dtToConvert.ToUniversalTime() - dUnixEpoc;
-            long lTimeStamp = (long)tsTimeStamp.TotalSeconds;
-            return lTimeStamp;
+            return (long)tsTimeStamp.TotalSeconds;
         }
         /// <summary>
         /// DateTime.Now is read once, so the day and the time always come from the same moment.
