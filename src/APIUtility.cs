@@ -521,7 +521,7 @@ namespace Code.Jalsavan
             this.ShowResults("#endregion Select Method");
             ShowResults("");
         }
-        #endregion Create C# Class by SelectL
+        #endregion Create C# Class by SelectListMethod
         #region Class Assignment Values
         private void CreateClassAssignmentValues(string formName)
         {
